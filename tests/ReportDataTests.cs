@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 
 using OblaVo.Bacchus.Common.Reporting;
@@ -20,9 +19,7 @@ namespace OblaVo.Bacchus.Common.Reporting.Tests
 
     public class IncidentProxy
     {
-        public string Title { get; set; }
         public string Description { get; set; }
-        public DateTime Date { get; set; }
         public OccurrenceProxy Occurrence { get; set; }
         public List<ScopeItemProxy> AuditScopeItemsCollection { get; set; }
         public List<ScopeItemProxy> Stages { get; set; }

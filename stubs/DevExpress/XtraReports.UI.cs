@@ -69,7 +69,7 @@ namespace DevExpress.XtraReports.UI
         internal void Print()
         {
             OnBeforePrint(new PrintEventArgs());
-            foreach (XRControl lChild in Controls.ToArray())
+            foreach (XRControl lChild in Controls)
             {
                 lChild.Print();
             }
