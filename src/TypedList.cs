@@ -1,6 +1,8 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Reflection;
 
 namespace OblaVo.CommonStructures
 {
@@ -28,7 +30,7 @@ namespace OblaVo.CommonStructures
         #region Methods
 
         /// <summary>Gets the type that the accessors lead to: the last accessor's property type, or its element type
-        /// when it is a list; <see cref="ItemType"/> when there are no accessors.</summary>
+        /// when it is a list or another enumerable; <see cref="ItemType"/> when there are no accessors.</summary>
         public Type GetItemType(PropertyDescriptor[] listAccessors)
         {
             if (listAccessors == null || listAccessors.Length == 0)
@@ -42,7 +44,13 @@ namespace OblaVo.CommonStructures
             }
             if (lType != typeof(string) && typeof(IEnumerable).IsAssignableFrom(lType))
             {
-                return lType.GetProperty("Item", new[] { typeof(int) }).PropertyType;
+                PropertyInfo lIndexer = lType.GetProperty("Item", new[] { typeof(int) });
+                if (lIndexer != null)
+                {
+                    return lIndexer.PropertyType;
+                }
+                Type lEnumerable = lType.IsGenericType && lType.GetGenericTypeDefinition() == typeof(IEnumerable<>) ? lType : lType.GetInterface("IEnumerable`1");
+                return lEnumerable != null ? lEnumerable.GetGenericArguments()[0] : lType;
             }
             return lType;
         }

@@ -23,6 +23,7 @@ namespace OblaVo.Bacchus.Common.Reporting.Tests
         public OccurrenceProxy Occurrence { get; set; }
         public List<ScopeItemProxy> AuditScopeItemsCollection { get; set; }
         public List<ScopeItemProxy> Stages { get; set; }
+        public HashSet<OccurrenceProxy> Occurrences { get; set; }
     }
 
     public class OccurrenceIncident
@@ -60,6 +61,7 @@ namespace OblaVo.Bacchus.Common.Reporting.Tests
             Assert.Equal("Incident", lData.GetDataSourceDisplayName());
             Assert.Equal("Description", lData.GetFieldDisplayName(new[] { "Occurrence", "Description" }));
             Assert.Equal("Type", lData.GetObjectDisplayName("AuditScopeItemsCollection.Type"));
+            Assert.Equal("Description", lData.GetObjectDisplayName("Occurrences.Description"));
             Assert.Equal(new[] { "Incident", "Incident.Occurrence.Description", "Incident.ScopeItem.Type" }, mLabels.Paths);
         }
 
