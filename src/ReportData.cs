@@ -123,23 +123,22 @@ namespace OblaVo.Bacchus.Common.Reporting
             StringBuilder result = new StringBuilder(DoGetRootTypeName(data));
             result.Append('.');
             PropertyDescriptor descriptor = null;
-            PropertyDescriptor[] path1 = null;
-            string[] strArray = path.Split('.');
-            int num = 0;
-            foreach (string str in strArray)
+            PropertyDescriptor[] accessors = null;
+            string[] parts = path.Split('.');
+            int index = 0;
+            foreach (string part in parts)
             {
-                PropertyDescriptorCollection propertyDescriptorCollection = data.GetItemProperties(path1);
-                descriptor = propertyDescriptorCollection.Find(str, false);
-                path1 = new[] { descriptor };
-                result.Append(num < strArray.Length - 1 ? this.RemoveSuffix(data.GetItemType(path1).Name, "Proxy") : str);
-                bool flag = (++num < strArray.Length);
-                if (!flag && descriptor != null)
+                descriptor = data.GetItemProperties(accessors).Find(part, false);
+                accessors = new[] { descriptor };
+                result.Append(index < parts.Length - 1 ? this.RemoveSuffix(data.GetItemType(accessors).Name, "Proxy") : part);
+                bool appendSeparator = (++index < parts.Length);
+                if (!appendSeparator && descriptor != null)
                 {
                     Type propertyType = descriptor.PropertyType;
-                    flag = (!(propertyType.Name == "String")
+                    appendSeparator = (propertyType.Name != "String"
                             && propertyType.IsClass);
                 }
-                if (flag)
+                if (appendSeparator)
                 {
                     result.Append('.');
                 }
