@@ -102,18 +102,18 @@ namespace OblaVo.Bacchus.Common.Reporting
 
             string fieldPath = DoGetFieldPath(data, path);
             string result;
-            if (!Dictionary.TryGetValue(fieldPath, out result))
+            if (!mDisplayNames.TryGetValue(fieldPath, out result))
             {
                 result = DoGetLabel(fieldPath);
                 if (fieldPath.EndsWith("."))
                 {
                     result = string.Format("({0})", result);
                 }
-                while (Dictionary.ContainsValue(result))
+                while (mDisplayNames.ContainsValue(result))
                 {
                     result += ' ';
                 }
-                Dictionary.Add(fieldPath, result);
+                mDisplayNames.Add(fieldPath, result);
             }
             return result;
         }
@@ -270,7 +270,7 @@ namespace OblaVo.Bacchus.Common.Reporting
         private static readonly Regex mLast = new Regex(@"(?<rest>.*\.)?(?<last>[^.]*)", RegexOptions.Compiled);
         private bool mIncidentsIsLicenced = false;
         private bool mHaveCheckedLicense = false;
-        private Dictionary<string, string> Dictionary = new Dictionary<string, string>();
+        private Dictionary<string, string> mDisplayNames = new Dictionary<string, string>();
 
     }
 }
