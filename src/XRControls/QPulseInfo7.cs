@@ -194,7 +194,7 @@ namespace OblaVo.Bacchus.Common.Reporting.XRControls
         {
             base.DeserializeProperties(serializer);
 
-            mField = (SpecialField)serializer.DeserializeEnum("Field", typeof(SpecialField), (Enum)SpecialField.ReportTitle);
+            mField = (SpecialField)serializer.DeserializeEnum("Field", typeof(SpecialField), SpecialField.ReportTitle);
             mFormat = serializer.DeserializeString("Format", String.Empty);
         }
 
